@@ -65,9 +65,9 @@ public class CameraController : MonoBehaviour
             timer = 0;
             timer2 = 0;
             transTimer = 0;
-            // Setting clicked here means the torch fiddle sound never plays on the first cutscene
-            // frame after following.
-            clicked = true;
+            // Cleared here so the torch fiddle sound plays once when the next cutscene turns the
+            // torch off.
+            clicked = false;
             transformRecorded = false;
             BackGroundBounds();
             CameraMovement();

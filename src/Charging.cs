@@ -44,10 +44,9 @@ public class Charging : Action
             // The wind-up timer grows by smoothing per second, so with smoothing 1 and attackDelay
             // 1 the charge starts after about one second.
             controller.stats.stateDelayTimer += smoothing * Time.deltaTime;
-            // The warning fires once per patrol cycle; warned is only cleared by Patrolling. The
-            // threshold is divided by the growing delay timer, and stateTimer is not advanced
-            // during the wind-up.
-            if (controller.stats.stateTimer >= warningThreshold / controller.stats.stateDelayTimer && !controller.warned)
+            // The warning fires once per patrol cycle; warned is only cleared by Patrolling. As in
+            // Lunging, the wind-up timer is tested against the threshold over attackDelay.
+            if (controller.stats.stateDelayTimer >= warningThreshold / attackDelay && !controller.warned)
             {
                 controller.warned = true;
                 GameObject warnSign = Instantiate(controller.warning, controller.transform);

@@ -10,7 +10,7 @@ public class Enemy : MonoBehaviour
     [HideInInspector] public CharacterFace cf; //direction character is facing
 
     /// <summary>
-    /// Built in Start but not read in the code shown.
+    /// Name of the room's spawn handler, which Start looks up.
     /// </summary>
     string spawnHandlerName;
     [HideInInspector] public EnemySpawnHandler spawnHandler;
@@ -41,6 +41,7 @@ public class Enemy : MonoBehaviour
     void Start()
     {
         spawnHandlerName = "EnemySpawnHandler" + roomIndex;        
+        spawnHandler = GameObject.Find(spawnHandlerName).GetComponent<EnemySpawnHandler>();
 
         // Room colliders are ignored, so enemies move freely across room triggers and are kept in
         // by ClampMovement.

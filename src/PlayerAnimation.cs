@@ -40,6 +40,8 @@ public class PlayerAnimation : MonoBehaviour
     {
         characterFace = GetComponent<CharacterFace>();
         anim = GetComponent<Animator>();
+        WalkBoolHash = Animator.StringToHash("Walking");
+        forwardBoolHash = Animator.StringToHash("Forward");
     }
 
     // Update is called once per frame
@@ -201,7 +203,6 @@ public class PlayerAnimation : MonoBehaviour
             }
         }
 
-        // The hash fields are never assigned in this file, so both bools are set through id 0.
         anim.SetBool(forwardBoolHash, forward);
         childAnim.SetBool(forwardBoolHash, forward);
         anim.SetBool(WalkBoolHash, walking);

@@ -15,7 +15,8 @@ public class SpawnItemController : MonoBehaviour
     {
         Init();
 
-        // Only batteries are placed at start.
+        // Health goes first; the battery loop then skips the spawners it used.
+        RandomizeHealthSpawn();
         RandomizeBatterySpawn();
     }
 
