@@ -213,7 +213,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+            get { return active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); }
         }
 
         internal bool InScene { get { return !destroyed && !transform.root.gameObject.prefab; } }
@@ -261,7 +261,7 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>()
         {
-            for (Transform t = transform; t != null; t = t.parent)
+            for (Transform t = transform; !(t is null); t = t.parent)
             {
                 T found = t.gameObject.GetComponent<T>();
                 if (found != null) return found;

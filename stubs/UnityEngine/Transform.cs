@@ -18,7 +18,7 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
+        public Transform root { get { return parentTransform is null ? this : parentTransform.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
@@ -26,9 +26,9 @@ namespace UnityEngine
         {
             Vector3 pos = position;
             Quaternion rot = rotation;
-            if (parentTransform != null) parentTransform.children.Remove(this);
+            if (!(parentTransform is null)) parentTransform.children.Remove(this);
             parentTransform = newParent;
-            if (newParent != null) newParent.children.Add(this);
+            if (!(newParent is null)) newParent.children.Add(this);
             if (worldPositionStays)
             {
                 position = pos;
@@ -38,18 +38,18 @@ namespace UnityEngine
 
         internal Vector3 lossyScale
         {
-            get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
+            get { return parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
         }
 
         public Vector3 TransformPoint(Vector3 point)
         {
             Vector3 p = localRotation * Vector3.Scale(localScale, point) + localPosition;
-            return parentTransform == null ? p : parentTransform.TransformPoint(p);
+            return parentTransform is null ? p : parentTransform.TransformPoint(p);
         }
 
         public Vector3 InverseTransformPoint(Vector3 point)
         {
-            Vector3 p = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
+            Vector3 p = parentTransform is null ? point : parentTransform.InverseTransformPoint(point);
             p = Quaternion.Inverse(localRotation) * (p - localPosition);
             return new Vector3(Divide(p.x, localScale.x), Divide(p.y, localScale.y), Divide(p.z, localScale.z));
         }
@@ -58,14 +58,14 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
-            set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
+            get { return parentTransform is null ? localPosition : parentTransform.TransformPoint(localPosition); }
+            set { localPosition = parentTransform is null ? value : parentTransform.InverseTransformPoint(value); }
         }
 
         public Quaternion rotation
         {
-            get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
-            set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+            get { return parentTransform is null ? localRotation : parentTransform.rotation * localRotation; }
+            set { localRotation = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
         public Vector3 eulerAngles
