@@ -16,10 +16,11 @@ public static class GameRun
     }
 
     /// <summary>
-    /// Runs a script in play's format and returns what play prints.
+    /// Runs a script in play's format, from released input, and returns what play prints.
     /// </summary>
     public static string Play(string script)
     {
+        Input.Clear();
         var output = new StringWriter();
         Program.Run(script, output);
         return output.ToString();
