@@ -90,13 +90,19 @@ public static class Scenes
         return audio;
     }
 
-    public static void BuildMainMenu()
+    static PauseMenuController MakeMenuController(AudioController audio)
     {
-        var audio = MakeAudioAndEventSystem(out var eventSystem);
         var menu = Make("Menu Controller", null, 0, 0);
         menu.tag = "MenuController";
         var pmc = menu.AddComponent<PauseMenuController>();
         pmc.buttonClick = audio.click;
+        return pmc;
+    }
+
+    public static void BuildMainMenu()
+    {
+        var audio = MakeAudioAndEventSystem(out var eventSystem);
+        var pmc = MakeMenuController(audio);
 
         // Title buttons slide in from anchored x 0; hovering wobbles and selects, leaving levels.
         var title = new Button[3];
@@ -356,11 +362,8 @@ public static class Scenes
             pause[i] = MakeButton(pauseNames[i], null, 0, 90 - 60 * i);
             pause[i].gameObject.tag = "ShowOnPause";
         }
-        var menu = Make("Menu Controller", null, 0, 0);
-        menu.tag = "MenuController";
-        var pmc = menu.AddComponent<PauseMenuController>();
+        var pmc = MakeMenuController(audio);
         pmc.firstButton = pause[0].gameObject;
-        pmc.buttonClick = audio.click;
         retry.onClick.AddListener(pmc.Reload);
         giveUp.onClick.AddListener(pmc.LoadMainMenu);
         pause[0].onClick.AddListener(pmc.pauseControl);
@@ -581,10 +584,7 @@ public static class Scenes
     public static void BuildWin()
     {
         var audio = MakeAudioAndEventSystem(out var eventSystem);
-        var menu = Make("Menu Controller", null, 0, 0);
-        menu.tag = "MenuController";
-        var pmc = menu.AddComponent<PauseMenuController>();
-        pmc.buttonClick = audio.click;
+        var pmc = MakeMenuController(audio);
         var mainMenu = MakeButton("Main Menu", null, 0, 0);
         mainMenu.onClick.AddListener(pmc.LoadMainMenu);
         pmc.firstButton = mainMenu.gameObject;
