@@ -54,6 +54,7 @@ public class Enemy : MonoBehaviour
     private void Update()
     {
         CheckAttacked();
+        DamageSpeedCheck();
     }
 
     /// <summary>
