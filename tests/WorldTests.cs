@@ -35,6 +35,17 @@ public class WorldTests
         return output.Split('\n').Where(l => l.StartsWith("[")).ToArray();
     }
 
+    /// <summary>
+    /// Night_01 with the player standing where the torch, aimed down-left, reaches the obstacle.
+    /// </summary>
+    static Obstacles ObstacleBesideThePlayer()
+    {
+        GameRun.Load("Night_01");
+        GameRun.Play("1");
+        Put(Player, -1, -3);
+        return Object.FindObjectOfType<Obstacles>();
+    }
+
     static float Dist(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 
     static void Put(GameObject go, float x, float y)
@@ -290,10 +301,7 @@ public class WorldTests
     [Fact]
     public void ObstacleVanishesAfterThreeLitSecondsWithThinningDustAndReturnsAfterOneDark()
     {
-        GameRun.Load("Night_01");
-        GameRun.Play("1");
-        Put(Player, -1, -3);
-        var obstacle = Object.FindObjectOfType<Obstacles>();
+        var obstacle = ObstacleBesideThePlayer();
         var dust = obstacle.childObj.GetComponentInChildren<ParticleSystem>();
         GameRun.Play("1 Light mouse=150,200\n90 mouse=150,200");
         Assert.True(obstacle.childObj.activeSelf);
@@ -530,10 +538,7 @@ public class WorldTests
     [Fact]
     public void ObstacleFlipsAfterThreeSecondsLitAndOneDarkAndLeavingEarlyCancels()
     {
-        GameRun.Load("Night_01");
-        GameRun.Play("1");
-        Put(Player, -1, -3);
-        var obstacle = Object.FindObjectOfType<Obstacles>();
+        var obstacle = ObstacleBesideThePlayer();
         var dust = obstacle.childObj.GetComponentInChildren<ParticleSystem>();
         const string aim = "mouse=150,200";
         GameRun.Play("1 Light " + aim + "\n120 " + aim + "\n1 Light " + aim + "\n5 " + aim);

@@ -74,14 +74,14 @@ namespace UnityEngine
             Transform t = CloneRoot(clone);
             t.position = position;
             t.rotation = rotation;
-            Host.AwakeClone(t.gameObject);
+            Host.AwakeTree(t.gameObject);
             return clone;
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             T clone = Clone(original, parent);
-            Host.AwakeClone(CloneRoot(clone).gameObject);
+            Host.AwakeTree(CloneRoot(clone).gameObject);
             return clone;
         }
 
