@@ -30,6 +30,7 @@ public class BatteryIconController : MonoBehaviour {
 
 	void Update ()
 	{
+		battItemUI.Display(inventoryBattery.batteryList.Count);
 		for (int i = 0; i < batteryArray.Length; i++)
 		{
 			// Batteries beyond five are carried but get no icon.

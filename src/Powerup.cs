@@ -14,7 +14,6 @@ public class Powerup : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Later moves of the object are overwritten by this base position.
         BasePos = transform.position; // set the starting position to the current world position of the object
     }
 

@@ -72,6 +72,9 @@ public class Spawn : MonoBehaviour, Reaction
         Collider2D col2D = spawnedObject.GetComponent<Collider2D>();
         // The collider is off during the slide so it can't be picked up or hit mid-move.
         col2D.enabled = false;
+        // An item's bob is off too, so it starts at the destination and bobs there.
+        Powerup powerup = spawnedObject.GetComponent<Powerup>();
+        if (powerup != null) powerup.enabled = false;
         float counter = 0;
         while (counter < 1)
         {
@@ -81,6 +84,7 @@ public class Spawn : MonoBehaviour, Reaction
             yield return null;
         }
         col2D.enabled = true;
+        if (powerup != null) powerup.enabled = true;
     }
 
 }

@@ -274,6 +274,7 @@ public class MenuAndPlayerTests
         GameRun.Play("1 Battery\n1");
         Assert.Equal(100, Torch.currentBattery);
         Assert.Equal(3, carried.Count);
+        Assert.Equal("3", GameObject.FindGameObjectWithTag("UI Battery Amount").GetComponent<Text>().text);
         Assert.Equal(3, Object.FindObjectOfType<BatteryIconController>().batteryArray.Count(b => b.GetComponent<SpriteRenderer>().enabled));
         Assert.Equal(0, Debug.ExceptionCount);
     }

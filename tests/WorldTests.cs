@@ -279,6 +279,15 @@ public class WorldTests
         GameRun.Play("1 Interact\n2");
         Assert.Null(GameObject.Find("Light Source"));
         Assert.False(enemy.GetComponent<Enemy>().lamp);
+
+        // A found item slides out and comes to rest bobbing at the destination.
+        var spawn = GameRun.Find<Spawn>("Search Area");
+        spawn.searched = false;
+        spawn.itemSpawnChance = 100;
+        Put(Player, -5, 0.5f);
+        GameRun.Play("5\n1 Interact\n60\n60");
+        var found = Object.FindObjectsOfType<Powerup>().Single(p => p.transform.position.x == -6);
+        Assert.InRange(found.transform.position.y, 0.8f, 1.2f);
         Assert.Equal(0, Debug.ExceptionCount);
     }
 
