@@ -25,10 +25,18 @@ public static class Program
             else
                 file = args[i];
         }
+        Load(scene);
+        Run(file != null ? File.ReadAllText(file) : System.Console.In.ReadToEnd(), System.Console.Out);
+    }
+
+    /// <summary>
+    /// Registers the scenes and loads the first one, from the same random seed on every run.
+    /// </summary>
+    public static void Load(string scene)
+    {
         Scenes.Register();
         Random.InitState(0);
         Host.LoadScene(scene);
-        Run(file != null ? File.ReadAllText(file) : System.Console.In.ReadToEnd(), System.Console.Out);
     }
 
     /// <summary>
@@ -184,10 +192,10 @@ public static class Program
         var torchSprites = new[] { torchUi.firstTorch, torchUi.secondTorch, torchUi.thirdTorch, torchUi.fourthTorch, torchUi.fifthTorch, torchUi.sixthTorch };
         var text = new StringBuilder("room " + gc.currentRoom + " player " + V(player.transform.position)
             + " face " + look.currentFace + (player.GetComponent<Animator>().GetBool("Walking") ? " walking" : "")
-            + " health " + F(health.currentHealth) + " hearts " + Object.FindObjectOfType<HealthBar>().heartsArray.Count(h => h != null && h.enabled)
+            + " health " + F(health.currentHealth) + " hearts " + Object.FindObjectOfType<HealthBar>().heartsArray.Count(h => h.enabled)
             + " battery " + torch.currentBattery + " torch " + (torch.Torch_On ? "on" : "off") + " focus " + (torch.Focus_On ? "on" : "off")
             + " beam " + F(torch.torch_Light.spotAngle) + " ui " + (System.Array.IndexOf(torchSprites, torchUi.GetComponent<Image>().sprite) + 1)
-            + " carried " + (batteries != null ? batteries.Count : 0) + " icons " + Object.FindObjectOfType<BatteryIconController>().batteryArray.Count(b => b.GetComponent<SpriteRenderer>().enabled)
+            + " carried " + batteries.Count + " icons " + Object.FindObjectOfType<BatteryIconController>().batteryArray.Count(b => b.GetComponent<SpriteRenderer>().enabled)
             + " text " + GameObject.FindGameObjectWithTag("UI Battery Amount").GetComponent<Text>().text);
 
         text.Append(" enemies [" + string.Join(", ", GameObject.FindGameObjectsWithTag("Enemy").Select(e =>

@@ -10,9 +10,7 @@ public static class GameRun
     public static void Load(string scene)
     {
         Host.Reset();
-        Scenes.Register();
-        Random.InitState(0);
-        Host.LoadScene(scene);
+        Program.Load(scene);
     }
 
     /// <summary>
