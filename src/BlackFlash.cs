@@ -49,8 +49,12 @@ public class BlackFlash : MonoBehaviour
             }
             else if (Timer > interval)
             {
+                // The click plays once a flash, on the frame the image appears.
+                if (i.color.a < 1f)
+                {
+                    AudioController.AudioControllerInstance.click.Play();
+                }
                 Appear();
-                AudioController.AudioControllerInstance.click.Play();
             }
         }
     }

@@ -51,6 +51,8 @@ public class Charging : Action
                 controller.warned = true;
                 GameObject warnSign = Instantiate(controller.warning, controller.transform);
                 Animator anim = warnSign.GetComponentInChildren<Animator>();
+                // A new animator has no clip until it is first evaluated, so it is evaluated now.
+                anim.Update(0f);
                 AnimatorClipInfo[] animClipinfo = anim.GetCurrentAnimatorClipInfo(0);
                 // The sign is kept one second past its first clip so the animation can finish
                 // before it is destroyed.
@@ -85,10 +87,10 @@ public class Charging : Action
         controller.stats.initialTransform = TransEdit.SaveData(controller.transform);
         Vector3 nDelta = controller.stats.player.position - controller.transform.position;
         nDelta.Normalize();
-        // The destination lies overshootAmount units toward the player from the start, e.g. player
-        // 5 units right with overshoot 2 gives a point 2 units right.
+        // The destination lies overshootAmount units past the player, e.g. player 5 units right
+        // with overshoot 2 gives a point 7 units right.
         nDelta *= overshootAmount;
-        controller.stats.destination = controller.transform.position + nDelta;
+        controller.stats.destination = controller.stats.player.position + nDelta;
 
         // targetDes is what EnemyAnimation faces toward.
         controller.stats.targetDes.transform.position = controller.stats.destination;

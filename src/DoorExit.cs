@@ -73,10 +73,9 @@ public class DoorExit : MonoBehaviour
     {
         gameController.movementIsAllowed = false;
         
-        // The player lerp uses the previous timer value and the camera the new one, so the camera
-        // leads by one frame.
-        player.transform.position = Vector3.Lerp(store, target.transform.position, timerDoor);
+        // The player and the camera lerp with the same timer value, so both end on their targets.
         timerDoor += Time.deltaTime;
+        player.transform.position = Vector3.Lerp(store, target.transform.position, timerDoor);
         cameraController.gameObject.transform.position = Vector3.Lerp(cameraStore, cameraTarget, timerDoor);
 
         // The move lasts one second because timerDoor advances by real frame time to 1.

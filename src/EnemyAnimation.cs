@@ -70,14 +70,14 @@ public class EnemyAnimation : MonoBehaviour
     //which will be used for walking, chasing, and lunging anim
     private void Idle(float _angle)
     {
-        // Checks run in order and later matches overwrite earlier ones; angles between 162 and
-        // 162.5, and exactly 0, match no direction and keep the previous one.
+        // Checks run in order and later matches overwrite earlier ones; exactly 0 matches no
+        // direction and keeps the previous one.
         if (_angle > 45 && _angle <= 135)
         {
             currentFace = charFace.North;
             walkFace = 0f;
         }
-        if (_angle > 135 && _angle <= 162)
+        if (_angle > 135 && _angle <= 162.5)
         {
             currentFace = charFace.Northwest;
             walkFace = 0.5f;

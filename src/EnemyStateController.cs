@@ -101,8 +101,7 @@ public class EnemyStateController : MonoBehaviour
     public void SetBoundaries(Vector3 origin, Vector3 bounds)
     {
         boundsOffset = origin;
-        // Writes stats.boundaries, not the boundaries field ClampMovement reads.
-        stats.boundaries = bounds;
+        boundaries = bounds;
     }
 
     private void OnExitState()

@@ -138,11 +138,15 @@ public class GameController : MonoBehaviour
             AudioController.AudioControllerInstance.lightBurn.volume = 0;
             AudioController.AudioControllerInstance.lightFocusBurn.volume = 0;
 
-            es.SetSelectedGameObject(firstButton);
-            fButton.Select();
-            // Calling OnSelect forces the highlighted state even when the button was already
-            // selected.
-            fButton.OnSelect(null);
+            // The first button is held selected until the game-over menu shows, so keyboard or
+            // gamepad navigation starts from it and can then move. Calling OnSelect forces the
+            // highlighted state even when the button was already selected.
+            if (!showOnGameOver.activeSelf)
+            {
+                es.SetSelectedGameObject(firstButton);
+                fButton.Select();
+                fButton.OnSelect(null);
+            }
         }
 
         WalkingSound();

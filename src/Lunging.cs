@@ -92,6 +92,8 @@ public class Lunging : Action
                 controller.warned = true;
                 GameObject warnSign = Instantiate(controller.warning, controller.transform);
                 Animator anim = warnSign.GetComponentInChildren<Animator>();
+                // A new animator has no clip until it is first evaluated, so it is evaluated now.
+                anim.Update(0f);
                 AnimatorClipInfo[] animClipinfo = anim.GetCurrentAnimatorClipInfo(0);
                 // The sign is kept one second past its first clip so the animation can finish.
                 Destroy(warnSign, animClipinfo[0].clip.length + 1.0f);

@@ -76,8 +76,8 @@ public class PauseMenuController : MonoBehaviour
             black.SetActive(false);
         }
 
-        // gameController stays null where no object carries this tag. Update checks for that
-        // before touching the camera.
+        // gameController stays null where no object carries this tag. Update and pauseControl
+        // check for that before touching the camera.
         GameObject gameControl = GameObject.FindGameObjectWithTag("GameController");
         if(gameControl != null)
         {
@@ -147,14 +147,16 @@ public class PauseMenuController : MonoBehaviour
         {
             Time.timeScale = 0;
             showPaused();
-            gameController.cameraFollowing = false;
+            if (gameController != null)
+                gameController.cameraFollowing = false;
         }
         else if (Time.timeScale == 0)
         {
             Time.timeScale = 1;
             hidePaused();   
             AudioController.AudioControllerInstance.click.Play();
-            gameController.cameraFollowing = true;
+            if (gameController != null)
+                gameController.cameraFollowing = true;
         }
     }
 

@@ -87,14 +87,17 @@ public class PlayerHealth : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Heals exactly 1 regardless of _heal, and can exceed maxHealth by less than 1 when health is
-	/// fractional.
+	/// Heals by _heal, capped at maxHealth.
 	/// </summary>
 	public void IncreaseHealth (float _heal)
 	{
 		if(currentHealth < maxHealth)
 		{
-			currentHealth += 1;
+			currentHealth += _heal;
+			if (currentHealth > maxHealth)
+			{
+				currentHealth = maxHealth;
+			}
 		}
 	}
 

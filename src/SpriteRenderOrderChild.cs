@@ -12,9 +12,7 @@ public class SpriteRenderOrderChild : MonoBehaviour
     void Start()
     {
         thisSr = GetComponent<SpriteRenderer>();
-        string name = transform.gameObject.transform.parent.name;
-        // The parent is found by name, so the first object with that name in the scene wins.
-        GameObject parent = GameObject.Find(name);
+        GameObject parent = transform.parent.gameObject;
         parentSr = parent.GetComponentInParent<SpriteRenderer>();
     }
 

@@ -116,13 +116,15 @@ public class TorchLight : MonoBehaviour
 
 
 
-        // At zero this forces the torch off and plays the fiddle sound again on every frame the
-        // battery stays empty.
+        // At zero this forces the torch off, with the fiddle sound once if it was on.
         if (currentBattery <= 0)
         {
+            if (Torch_On)
+            {
+                AudioController.AudioControllerInstance.TorchFiddle();
+            }
             Torch_On = false;
             currentBattery = 0;
-            AudioController.AudioControllerInstance.TorchFiddle();
         }
 
         if (Torch_On)
@@ -135,6 +137,9 @@ public class TorchLight : MonoBehaviour
         {
             TorchObject.SetActive(false);
             torchUILight.enabled = false;
+            // Whatever turned the torch off, the light goes off with it, so the next toggle turns
+            // both on.
+            torch_Light.enabled = false;
         }
     }
 
@@ -189,8 +194,12 @@ public class TorchLight : MonoBehaviour
             // torch is on.
             if (Input.GetMouseButton(1) || Input.GetAxis("Focus") < 0)
             {
+                // The fiddle sound plays once, when focusing starts.
+                if (!Focus_On)
+                {
+                    AudioController.AudioControllerInstance.TorchFiddle();
+                }
                 Focus_On = true;
-                AudioController.AudioControllerInstance.TorchFiddle();
                 // Lerping by rate times deltaTime gives an eased approach each frame rather than a
                 // fixed-length tween.
                 TorchObject.transform.localScale = Vector3.Lerp(TorchObject.transform.localScale, scale, 2f * Time.deltaTime);

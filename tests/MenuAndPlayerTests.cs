@@ -67,6 +67,11 @@ public class MenuAndPlayerTests
         int blinks = alphas.Zip(alphas.Skip(1), (a, b) => a < 1 && b == 1).Count(up => up);
         Assert.Equal(3, blinks);
         Assert.Equal(1f, alphas.Last());
+        // A blink's click plays once, from the frame the flash appears, so it is over a third of a
+        // second later, before the next blink.
+        var steps = output.Split('\n').Where(l => l.StartsWith("[")).ToList();
+        int appear = output.Split('\n').Where(l => l.StartsWith("  start")).ToList().FindIndex(l => l.Contains("flash on alpha 1 "));
+        Assert.DoesNotContain("click", steps[appear + 20]);
         Assert.Contains("-- scene Night_01", output);
         Assert.Equal("Night_01", SceneManager.GetActiveScene().name);
         Assert.False(Audio.titlePageBGM.isPlaying);
@@ -233,6 +238,8 @@ public class MenuAndPlayerTests
         Assert.Equal(1, TorchUiStep());
         GameRun.Play("62 mouse1 mouse=650,310");
         Assert.Equal(80, Torch.currentBattery);
+        // The fiddle sound played once, as focusing started.
+        Assert.False(Audio.lightOnOff.isPlaying);
         GameRun.Play("31 mouse1 mouse=650,310");
         Assert.Equal(74, Torch.currentBattery);
         Assert.Equal(2, TorchUiStep());
@@ -339,6 +346,11 @@ public class MenuAndPlayerTests
         Assert.True(gameOver.color.a >= 1);
         Assert.NotNull(GameObject.FindGameObjectWithTag("ShowOnDeath"));
         Assert.Equal("Retry", Selected);
+        // Keyboard or gamepad navigation moves the selection, as the engine does, and it stays.
+        EventSystem.current.SetSelectedGameObject(GameObject.Find("Give Up"));
+        GameRun.Play("1");
+        Assert.Equal("Give Up", Selected);
+        EventSystem.current.SetSelectedGameObject(GameObject.Find("Retry"));
 
         string output = GameRun.Play("1 Submit\n2");
         Assert.Contains("-- scene Night_01", output);
@@ -410,6 +422,14 @@ public class MenuAndPlayerTests
         Assert.Equal(0, Torch.currentBattery);
         Assert.False(Torch.Torch_On);
         Assert.Null(GameObject.Find("Torch"));
+        // Forced off, the light goes off too and the fiddle sound is not repeated while empty; with
+        // charge again, one press turns both on.
+        GameRun.Play("60");
+        Assert.False(Audio.lightOnOff.isPlaying);
+        Torch.currentBattery = 50;
+        GameRun.Play("1 Light");
+        Assert.True(Torch.Torch_On);
+        Assert.True(Torch.torch_Light.enabled);
         Assert.Equal(0, Debug.ExceptionCount);
     }
 
@@ -472,7 +492,7 @@ public class MenuAndPlayerTests
             Place(Items.healthItem, 0, 0);
             GameRun.Play("2");
         }
-        Assert.Equal(5.83f, Health.currentHealth, 2);
+        Assert.Equal(5f, Health.currentHealth);
         Assert.Equal(5, Hearts);
         GameRun.Play("40");
         Assert.True(darkness.canvasGroup.alpha <= 0);

@@ -127,6 +127,8 @@ public class WorldTests
         int warned = seen.FindIndex(f => f.State == "Charge" && f.Warned);
         Assert.True(charge >= 0 && warned > charge, "no warning sign during the charge's wind-up");
         Assert.Equal(seen[charge].X, seen[warned].X);
+        // The charge aims overshootAmount (2) past where the player stood (x 1), not 2 from its start.
+        Assert.InRange(seen[warned].DestinationX, 2.5f, 3f);
         int groggy = seen.FindIndex(f => f.State == "Groggy");
         Assert.True(groggy > warned, "the charge never hit the player");
         Assert.Equal("Charge", seen[groggy - 1].State);
@@ -139,18 +141,18 @@ public class WorldTests
     }
 
     /// <summary>
-    /// Plays one frame at a time and samples the enemy's state, facing, x and warning sign.
+    /// Plays one frame at a time and samples the enemy's state, facing, x, warning sign and charge destination.
     /// </summary>
-    static List<(string State, string Face, bool Flip, float X, bool Warned)> Watch(GameObject enemy, int frames)
+    static List<(string State, string Face, bool Flip, float X, bool Warned, float DestinationX)> Watch(GameObject enemy, int frames)
     {
-        var seen = new List<(string, string, bool, float, bool)>();
+        var seen = new List<(string, string, bool, float, bool, float)>();
         for (int i = 0; i < frames; i++)
         {
             GameRun.Play("1");
             bool warned = Enumerable.Range(0, enemy.transform.childCount).Any(c => enemy.transform.GetChild(c).name == "Warning(Clone)");
             seen.Add((enemy.GetComponent<EnemyStateController>().currentState.name,
                 enemy.GetComponent<EnemyAnimation>().currentFace.ToString(), enemy.GetComponent<SpriteRenderer>().flipX,
-                enemy.transform.position.x, warned));
+                enemy.transform.position.x, warned, enemy.GetComponent<EnemyStats>().destination.x));
         }
         return seen;
     }

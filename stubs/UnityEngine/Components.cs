@@ -110,6 +110,7 @@ namespace UnityEngine
     {
         public List<AnimationClip> clips = new List<AnimationClip>();
         [System.NonSerialized] Dictionary<int, float> values = new Dictionary<int, float>();
+        [System.NonSerialized] bool evaluated;
 
         public static int StringToHash(string name)
         {
@@ -128,10 +129,18 @@ namespace UnityEngine
         public bool GetBool(int id) { return values.TryGetValue(id, out float v) && v != 0; }
         public float GetFloat(string name) { return values.TryGetValue(StringToHash(name), out float v) ? v : 0; }
 
+        /// <summary>
+        /// Evaluates the animator now. Until its first evaluation (this, or the end of a frame that it
+        /// is active in) it is in no clip, so GetCurrentAnimatorClipInfo returns an empty array.
+        /// </summary>
+        public void Update(float deltaTime) { evaluated = true; }
+
+        internal override void EngineTick(float scaledDelta, float realDelta) { evaluated = true; }
+
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
-            var infos = new AnimatorClipInfo[clips.Count];
-            for (int i = 0; i < clips.Count; i++) infos[i].clip = clips[i];
+            var infos = new AnimatorClipInfo[evaluated ? clips.Count : 0];
+            for (int i = 0; i < infos.Length; i++) infos[i].clip = clips[i];
             return infos;
         }
     }
