@@ -35,15 +35,15 @@ public class EnemySpawner : MonoBehaviour
     {
         // Random.Range with int bounds excludes the upper bound, so the index is always within
         // EnemyPrefabs.
-        int enemyPrefabName = UnityEngine.Random.Range(0, EnemyPrefabs.Length); //select random element in the list
+        int enemyPrefabIndex = UnityEngine.Random.Range(0, EnemyPrefabs.Length); //select random element in the list
         // Jitters the spawn point by up to 0.3 units on each axis so enemies don't stack exactly;
         // z is forced to 0.
-        GameObject enemyClone = Instantiate(EnemyPrefabs[enemyPrefabName], new Vector3(this.transform.position.x + UnityEngine.Random.Range(-0.3f, 0.3f), (this.transform.position.y + UnityEngine.Random.Range(-0.3f, 0.3f)), 0), this.transform.localRotation);
+        GameObject enemyClone = Instantiate(EnemyPrefabs[enemyPrefabIndex], new Vector3(this.transform.position.x + UnityEngine.Random.Range(-0.3f, 0.3f), (this.transform.position.y + UnityEngine.Random.Range(-0.3f, 0.3f)), 0), this.transform.localRotation);
         
         
-        Enemy eType = enemyClone.GetComponent<Enemy>();
-        eType.roomIndex = roomIndex;
-        eType.spawnHandler = spawnHandler;
+        Enemy enemy = enemyClone.GetComponent<Enemy>();
+        enemy.roomIndex = roomIndex;
+        enemy.spawnHandler = spawnHandler;
         EnemyStateController enemyStateController = enemyClone.GetComponent<EnemyStateController>();
         // The boundary must be assigned before Initialize runs, so keep this order.
         enemyStateController.boundaryObj = spawnHandler.boundary;

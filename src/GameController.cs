@@ -82,10 +82,10 @@ public class GameController : MonoBehaviour
 
         DisableAllDoors();
 
-        GameObject playerShit = GameObject.FindWithTag("Player");
+        GameObject playerObject = GameObject.FindWithTag("Player");
 
-        playerTorchLight = playerShit.GetComponent<TorchLight>();
-        playerSr = playerShit.GetComponent<SpriteRenderer>();
+        playerTorchLight = playerObject.GetComponent<TorchLight>();
+        playerSr = playerObject.GetComponent<SpriteRenderer>();
 
         AudioController.AudioControllerInstance.ambience.Play();
 
@@ -155,11 +155,11 @@ public class GameController : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.M))
         {
             string name;
-            GameObject soon;
+            GameObject spawnHandlerObject;
             name = "EnemySpawnHandler" + currentRoom;
-            soon = GameObject.Find(name);
+            spawnHandlerObject = GameObject.Find(name);
 
-            soon.GetComponent<EnemySpawnHandler>().DebugClear();
+            spawnHandlerObject.GetComponent<EnemySpawnHandler>().DebugClear();
         }
 
 

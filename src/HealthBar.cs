@@ -15,10 +15,10 @@ public class HealthBar : MonoBehaviour
     void Start()
     {
         heartsArray = new Image[] { heart1, heart2, heart3, heart4, heart5 };
-        GameObject whatHealth = GameObject.FindGameObjectWithTag("Player");
-        if(whatHealth != null)
+        GameObject playerObject = GameObject.FindGameObjectWithTag("Player");
+        if(playerObject != null)
         {
-            ph = whatHealth.GetComponent<PlayerHealth>();
+            ph = playerObject.GetComponent<PlayerHealth>();
         }
 
         GameObject gameControllerObject = GameObject.FindGameObjectWithTag("GameController");

@@ -25,10 +25,10 @@ public class InteractPrompt : MonoBehaviour {
 
 	void DisplayPrompt ()
 	{
-		var player = movementController.currentInteractable;
-		if(player != null)
+		var interactable = movementController.currentInteractable;
+		if(interactable != null)
 		{
-			var interactPos = player.transform.position;
+			var interactPos = interactable.transform.position;
 			// promptYOffset lifts the prompt above the interactable's position.
 			interactPos.y += movementController.currentInteractable.promptYOffset;
 			transform.position = interactPos;

@@ -62,62 +62,62 @@ public class PlayerAnimation : MonoBehaviour
     /// </summary>
     void Idle(float _angleInDegrees)
     {
-        float temp = _angleInDegrees;
-        if (temp < 0)
+        float orientAngle = _angleInDegrees;
+        if (orientAngle < 0)
         {
-            temp += 360;
+            orientAngle += 360;
         }
-        angle = temp;
+        angle = orientAngle;
         // Ranges are checked in sequence, so where bands touch, a later match overwrites an
         // earlier one.
-        if (temp > 30 && temp <= 150)
+        if (orientAngle > 30 && orientAngle <= 150)
         {
             currentFace = charFace.North;
             // walkFace steps from 0 (north) to 1 (south) as the blend value for WalkFacing.
             walkFace = 0;
         }
-        if (temp > 150 && temp <= 190)
+        if (orientAngle > 150 && orientAngle <= 190)
         {
             currentFace = charFace.Northwest;
             walkFace = 0.25f;
         }
-        if (temp > 17.5f && temp <= 30)
+        if (orientAngle > 17.5f && orientAngle <= 30)
         {
             currentFace = charFace.Northeast;
             walkFace = 0.25f;
         }
-        if (temp > 190 && temp <= 215)
+        if (orientAngle > 190 && orientAngle <= 215)
         {
             currentFace = charFace.West;
             walkFace = 0.5f;
         }
 
         // Exactly 0 matches no facing band and keeps the previous facing.
-        if ((temp > 0 && temp <= 17.5f) || (temp > 342.5f && temp <= 360))
+        if ((orientAngle > 0 && orientAngle <= 17.5f) || (orientAngle > 342.5f && orientAngle <= 360))
         {
             currentFace = charFace.East;
             walkFace = 0.5f;
         }
 
-        if (temp > 215 && temp <= 255)
+        if (orientAngle > 215 && orientAngle <= 255)
         {
             currentFace = charFace.Southwest;
             walkFace = 0.75f;
         }
 
-        if (temp > 315 && temp <= 342.5f)
+        if (orientAngle > 315 && orientAngle <= 342.5f)
         {
             currentFace = charFace.Southeast;
             walkFace = 0.75f;
         }
-        if (temp > 255 && temp <= 315)
+        if (orientAngle > 255 && orientAngle <= 315)
         {
             currentFace = charFace.South;
             walkFace = 1f;
         }
 
         // Facing right covers 270..360 and 0..90, wider than the East band.
-        if ((temp > 270f && temp <= 360) || (temp >= 0f && temp <= 90f))
+        if ((orientAngle > 270f && orientAngle <= 360) || (orientAngle >= 0f && orientAngle <= 90f))
         {
             faceRight = true;
         } else {

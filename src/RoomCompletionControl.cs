@@ -22,8 +22,8 @@ public class RoomCompletionControl : MonoBehaviour
 
     void Start()
     {
-        GameObject gameController = GameObject.FindGameObjectWithTag("GameController");
-        this.gameController = gameController.GetComponent<GameController>();
+        GameObject gameControllerObject = GameObject.FindGameObjectWithTag("GameController");
+        gameController = gameControllerObject.GetComponent<GameController>();
 
         // Enemy count
         ps = GetComponent<ParticleSystem>();

@@ -209,8 +209,8 @@ public class TorchLight : MonoBehaviour
                 // The light position moves much slower (0.55) than scale and angle (2), so it
                 // keeps lagging after the beam has narrowed.
                 torch_Light.transform.localPosition = Vector3.Lerp(torch_Light.transform.localPosition, torchStateInfo.focusState.transform.localPosition, 0.55f * Time.deltaTime);
-                Vector3 transform = Vector3.Lerp(torch_Light.transform.localRotation.eulerAngles, torchStateInfo.focusAngles, 2f * Time.deltaTime);
-                torch_Light.transform.localRotation = Quaternion.Euler(transform);
+                Vector3 angles = Vector3.Lerp(torch_Light.transform.localRotation.eulerAngles, torchStateInfo.focusAngles, 2f * Time.deltaTime);
+                torch_Light.transform.localRotation = Quaternion.Euler(angles);
             }
             else
             {
@@ -222,8 +222,8 @@ public class TorchLight : MonoBehaviour
                 torch_Light.spotAngle = Mathf.Lerp(torch_Light.spotAngle, torchStateInfo.normalAngle, 50f * Time.deltaTime);
                 torch_Light.intensity = Mathf.Lerp(torch_Light.intensity, torchStateInfo.normalIntensity, 50f * Time.deltaTime);
                 torch_Light.transform.localPosition = Vector3.Lerp(torch_Light.transform.localPosition, basePos, 50f * Time.deltaTime);
-                Vector3 transform = Vector3.Lerp(torch_Light.transform.localRotation.eulerAngles, torchStateInfo.normalAngles, 50f * Time.deltaTime);
-                torch_Light.transform.localRotation = Quaternion.Euler(transform);
+                Vector3 angles = Vector3.Lerp(torch_Light.transform.localRotation.eulerAngles, torchStateInfo.normalAngles, 50f * Time.deltaTime);
+                torch_Light.transform.localRotation = Quaternion.Euler(angles);
             }
         }
     }
