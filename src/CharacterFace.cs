@@ -77,13 +77,12 @@ public class CharacterFace : MonoBehaviour
         {
             float x = Input.GetAxis("MouseX");//Horizontal
             float y = Input.GetAxis("MouseY");//Vertical
-            Vector3 pos1 = transform.position;
 
             // Axis movement steers relative to this object; with no movement the cursor's world
             // position is used instead.
             if (Input.GetAxis("MouseX") != 0 || Input.GetAxis("MouseY") != 0)
             {
-                pos = pos1 + new Vector3(x, y);
+                pos = transform.position + new Vector3(x, y);
 
                 if (lightPos != pos)
                 {

@@ -246,8 +246,7 @@ public class Enemy : MonoBehaviour
             AudioController.AudioControllerInstance.MonsterCryStop();
             // Sets health back to zero, since damage can push it below zero.
             stats.health = 0;
-            bool anim = true;
-            enemyAnim.anim.SetBool("Dead", anim);
+            enemyAnim.anim.SetBool("Dead", true);
             //call gamecontroller- deactivate burn
             gamecontroller.EnemyDeath(this.gameObject.transform);
             // The object is destroyed this frame, so the Dead animation bool has little time to

@@ -42,8 +42,7 @@ public class HealthDarkness : MonoBehaviour
     public float GetCurrentScale()
     {
         float max = playerHealth.GetMaxHealth();
-        float playerCurrentHealth = (playerHealth.currentHealth / max);
-        return playerCurrentHealth;
+        return playerHealth.currentHealth / max;
     }
 
     public void ShrinkDarkness() 

@@ -112,7 +112,7 @@ public class MovementController : MonoBehaviour
             // At most four particles are spawned, one per frame until the list holds four.
             if (particleObject == null && particleList != null && particleList.Count < 4)
             {
-                GameObject tempParticle = Instantiate(interactParticle, currentInteractable.transform.position, currentInteractable.transform.rotation) as GameObject;
+                GameObject tempParticle = Instantiate(interactParticle, currentInteractable.transform.position, currentInteractable.transform.rotation);
                 particleList.Add(tempParticle);
             }
 

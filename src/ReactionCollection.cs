@@ -73,12 +73,10 @@ public class ReactionCollection : MonoBehaviour
         switch (reactionType)
         {
             case ReactionType.Spawn:
-                Reaction spawn = GetComponent<Spawn>();
-                SetReact(spawn);
+                SetReact(GetComponent<Spawn>());
                 break;
             case ReactionType.Light_Source:
-                Reaction lightsource = GetComponent<LightSource>();
-                SetReact(lightsource);
+                SetReact(GetComponent<LightSource>());
                 break;
             default:
                 break;

@@ -53,8 +53,7 @@ public class SpawnItemController : MonoBehaviour
         {
             int randRoom = ChooseRandomRoom();
             int randSpawner = ChooseRandomSpawner(allRooms[randRoom]);
-            bool result = allRooms[randRoom].CheckMaxItem();
-            if (result == false)
+            if (allRooms[randRoom].CheckMaxItem() == false)
             {
                 // A used spawner is skipped, so no two batteries share a spawner.
                 if (allRooms[randRoom].itemSpawners[randSpawner].spawned == false)
@@ -78,13 +77,11 @@ public class SpawnItemController : MonoBehaviour
 
     int ChooseRandomRoom()
     {
-        int rand = Random.Range(0, allRooms.Length);
-        return rand;
+        return Random.Range(0, allRooms.Length);
     }
 
     int ChooseRandomSpawner(RoomItemSpawn room)
     {
-        int rand = Random.Range(0, room.itemSpawners.Length);
-        return rand;
+        return Random.Range(0, room.itemSpawners.Length);
     }
 }

@@ -39,8 +39,6 @@ public class TorchPos : MonoBehaviour {
         float x = (origin.x + (axis.x * Mathf.Cos( Mathf.PI / 180 * theta)));  
         float y = (origin.y + (axis.y * Mathf.Sin( Mathf.PI / 180 * theta)));  
 
-        Vector3 pos = new Vector3(x , y, 0);  
-
-        transform.localPosition = pos;  
+        transform.localPosition = new Vector3(x , y, 0);  
     }  
 }
