@@ -36,8 +36,8 @@ public class TorchPos : MonoBehaviour {
     void Position()  
     {  
         // Degrees are turned into radians; with axis (1,2) and theta 90 the offset is (0,2).
-        float x = (origin.x + (axis.x * Mathf.Cos( Mathf.PI / 180 * theta)));  
-        float y = (origin.y + (axis.y * Mathf.Sin( Mathf.PI / 180 * theta)));  
+        float x = (origin.x + (axis.x * Mathf.Cos( Mathf.Deg2Rad * theta)));  
+        float y = (origin.y + (axis.y * Mathf.Sin( Mathf.Deg2Rad * theta)));  
 
         transform.localPosition = new Vector3(x , y, 0);  
     }  
