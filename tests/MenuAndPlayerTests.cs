@@ -7,8 +7,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-10 (title screen, menus, walking, torch, batteries, health, dying) run through play's
-/// scenes and scripted input, then the rules those jobs rest on.
+/// The title screen, menus, walking, torch, batteries, health and dying run through play's
+/// scenes and scripted input, then the rules they rest on.
 /// </summary>
 public class MenuAndPlayerTests
 {

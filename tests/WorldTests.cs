@@ -8,8 +8,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Jobs 11-20 (enemies, burning, rooms, doors, furniture, items, obstacles, escape, ambient motion,
-/// helpers) run as play runs them, then the rules those jobs rest on.
+/// Enemies, burning, rooms, doors, furniture, items, obstacles, escape, ambient motion and helpers
+/// run as play runs them, then the rules they rest on.
 /// </summary>
 public class WorldTests
 {
