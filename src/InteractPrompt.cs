@@ -30,7 +30,7 @@ public class InteractPrompt : MonoBehaviour {
 		{
 			var interactPos = interactable.transform.position;
 			// promptYOffset lifts the prompt above the interactable's position.
-			interactPos.y += movementController.currentInteractable.promptYOffset;
+			interactPos.y += interactable.promptYOffset;
 			transform.position = interactPos;
 			Color temp = spriteRenderer.color;
 			temp.a = 1f;
